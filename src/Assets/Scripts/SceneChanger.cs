@@ -23,6 +23,7 @@ public class SceneChanger : MonoBehaviour
     public void SceneLoader(int index)
     {
         RuntimeManager.PlayOneShot("event:/Buttons");
+        Time.timeScale = 1f;
         SceneManager.LoadScene(index);
     }
 }

@@ -28,6 +28,7 @@ public class ControlManager : MonoBehaviour
         {
             controle = false;
         }
+        checar = controle;
 
         
     }

@@ -19,6 +19,8 @@ public class TimeLimit : MonoBehaviour
         {
             terminou = true;
             Time.timeScale = 0f;
+            AccelController.morto = true;
+            TouchController.morto = true;
             pontos.Somar(100);
             tabelaHS.gameObject.SetActive(true);
                 btnMainMenu.SetActive(true);
