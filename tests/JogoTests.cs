@@ -70,12 +70,14 @@ public class JogoTests
         Assert.False(Host.Run("back"));
     }
 
-    [Fact]
-    public void Job3_SliderDaMusicaGuardaEAjustaOVolume()
+    [Theory]
+    [InlineData("SliderMusic", "VolumeM", "bus:/MainMusic")]
+    [InlineData("SliderSFX", "VolumeSFX", "bus:/SFXs")]
+    public void Job3e4_SliderGuardaEAjustaOVolume(string slider, string chave, string bus)
     {
-        Jogar("click Options", "wait 0.3", "slider SliderMusic -20", "wait 0.1");
-        Assert.Equal(-20f, PlayerPrefs.GetFloat("VolumeM"));
-        Assert.Equal(0.1f, RuntimeManager.GetBus("bus:/MainMusic").volume, 4);
+        Jogar("click Options", "wait 0.3", $"slider {slider} -20", "wait 0.1");
+        Assert.Equal(-20f, PlayerPrefs.GetFloat(chave));
+        Assert.Equal(0.1f, RuntimeManager.GetBus(bus).volume, 4);
     }
 
     [Fact]
@@ -90,14 +92,6 @@ public class JogoTests
         var cues = musica.cues;
         Seguir("back", "wait 0.1");
         Assert.Equal(cues + 1, musica.cues);
-    }
-
-    [Fact]
-    public void Job4_SliderDosEfeitosGuardaEAjustaOVolume()
-    {
-        Jogar("click Options", "wait 0.3", "slider SliderSFX -20", "wait 0.1");
-        Assert.Equal(-20f, PlayerPrefs.GetFloat("VolumeSFX"));
-        Assert.Equal(0.1f, RuntimeManager.GetBus("bus:/SFXs").volume, 4);
     }
 
     [Fact]
