@@ -313,7 +313,7 @@ namespace UnityEngine
         {
             keys.Clear();
             touches.RemoveAll(t => t.phase == TouchPhase.Ended);
-            for (int i = 0; i < touches.Count; i++) touches[i] = new Touch { fingerId = touches[i].fingerId, position = touches[i].position, phase = TouchPhase.Stationary };
+            for (int i = 0; i < touches.Count; i++) touches[i] = touches[i] with { phase = TouchPhase.Stationary };
         }
     }
 
