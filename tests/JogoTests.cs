@@ -162,6 +162,8 @@ public class JogoTests
         }
         Seguir(Deslizar(1, 600, 300, 600, 500).Prepend("wait 1.1").Append("release 0 960 540").ToArray());
         Assert.Equal("Pontos: 135", Texto("Score"));
+        Seguir(Deslizar(1, 600, 300, 660, 360).Prepend("wait 1.1").Prepend("touch 0 960 540").ToArray());
+        Assert.Equal("Pontos: 185", Texto("Score"));
     }
 
     [Fact]

@@ -187,7 +187,7 @@ public class TouchController : MonoBehaviour
                             pontos.Somar(10);
                         }
                     }
-                    if ((posFinal.x - posInicial.x < 0 && (posFinal.y - posInicial.y < 1 && (posFinal.y - posInicial.y > -1))))
+                    else if ((posFinal.x - posInicial.x < 0 && (posFinal.y - posInicial.y < 1 && (posFinal.y - posInicial.y > -1))))
                     {
                         print("Esquerda");
                         right= false;
@@ -212,7 +212,7 @@ public class TouchController : MonoBehaviour
                             pontos.Somar(10);
                         }
                     }
-                    if ((posFinal.y - posInicial.y > 0 && posFinal.x - posInicial.x < 1 && (posFinal.x - posInicial.x > -1)))
+                    else if ((posFinal.y - posInicial.y > 0 && posFinal.x - posInicial.x < 1 && (posFinal.x - posInicial.x > -1)))
                     {
                         print("Cima");
                         right = false;
@@ -237,7 +237,7 @@ public class TouchController : MonoBehaviour
                             pontos.Somar(10);
                         }
                     }
-                    if ((posFinal.y - posInicial.y < 0 && posFinal.x - posInicial.x < 1 && (posFinal.x - posInicial.x > -1)))
+                    else if ((posFinal.y - posInicial.y < 0 && posFinal.x - posInicial.x < 1 && (posFinal.x - posInicial.x > -1)))
                     {
                         print("Baixo");
                         right = false;
