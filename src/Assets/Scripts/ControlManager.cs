@@ -37,13 +37,13 @@ public class ControlManager : MonoBehaviour
     {
         if (SceneManager.GetActiveScene().name == "Options")
         {
-            Toggle touch = GameObject.Find("Toggle").GetComponent<Toggle>();
+            Toggle toggle = GameObject.Find("Toggle").GetComponent<Toggle>();
             if (contador == 0)
             {
-                touch.isOn = controle;
+                toggle.isOn = controle;
                 contador++;
             }
-            checar = touch.isOn;
+            checar = toggle.isOn;
         }
         else 
         {
