@@ -31,7 +31,7 @@ namespace UnityEngine
             foreach (var g in objects) g.destroyed |= !g.kept;
             objects.RemoveAll(g => g.destroyed);
             scene = index;
-            Time.level = 0;
+            Time.sinceLevelLoad = 0;
             scenes[index].build();
         }
 
@@ -40,7 +40,7 @@ namespace UnityEngine
         public static void Frame(Action input = null)
         {
             Time.deltaTime = 0.02f * Time.timeScale;
-            Time.level += Time.deltaTime;
+            Time.sinceLevelLoad += Time.deltaTime;
             foreach (var m in Behaviours())
                 if (!m.started && Runs(m))
                 {
@@ -320,9 +320,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1f, deltaTime;
-        internal static double level;
+        internal static double sinceLevelLoad;
 
-        public static float timeSinceLevelLoad => (float)level;
+        public static float timeSinceLevelLoad => (float)sinceLevelLoad;
     }
 
     // Kept in memory, written on Save() and on Application.Quit() to the file that PLAYERPREFS_FILE names.
